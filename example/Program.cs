@@ -65,6 +65,9 @@ public static class Program
 		case "spot":
 			car.gameObject.SendMessage ("OnTriggerEnter", spot);
 			break;
+		case "leave":
+			car.gameObject.SendMessage ("OnTriggerExit", spot);
+			break;
 		case "hit":
 			car.gameObject.SendMessage ("OnCollisionEnter", new Collision { gameObject = new GameObject (arg) { tag = arg } });
 			break;
@@ -75,7 +78,7 @@ public static class Program
 			frames = (int)Math.Round (double.Parse (arg, CultureInfo.InvariantCulture) / 0.02);
 			break;
 		default:
-			return "commands: name <text>, tap <label>, level <n>, spot, hit <tag>, gear on|off, wait <seconds>";
+			return "commands: name <text>, tap <label>, level <n>, spot, leave, hit <tag>, gear on|off, wait <seconds>";
 		}
 		for (var i = 0; i < frames; i++)
 			Application.Frame ();

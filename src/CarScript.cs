@@ -45,6 +45,10 @@ public class CarScript : MonoBehaviour
 			}
 				Debug.Log ("Level Complete");
 		}
+		void OnTriggerExit (Collider other)
+		{
+				ParkTrigger = false;
+		}
 
 		// Update is called once per frame
 		void Update ()

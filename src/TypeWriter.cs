@@ -31,6 +31,10 @@ public class TypeWriter : MonoBehaviour
     {
         // Once set, TypeText stops adding letters and skips its own load and advert, so Levels is
         // not loaded twice.
+        if (oneb)
+        {
+            return;
+        }
         oneb = true;
         loadingbgg.SetActive(true);
         StartCoroutine("loadingSc");
@@ -86,6 +90,10 @@ public class TypeWriter : MonoBehaviour
         if (oneb == false)
         {
             yield return new WaitForSeconds(1);
+        }
+        if (oneb == false)
+        {
+            oneb = true;
             loadingbgg.SetActive(true);
             StartCoroutine("loadingSc");
             if (onetimee % 2 == 0)

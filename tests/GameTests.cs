@@ -142,10 +142,12 @@ public class GameTests
 		Output ();
 		Do ("tap Skip");
 		Assert.Contains ("Ad: ShowStartApp", Output ());
-		Do ("tap Skip");
-		Assert.Contains ("Ad: ShowInterstitial", Output ());
 		Do ("wait 2.1");
 		Assert.Equal (1, Application.loadedLevel);
+		Do ("tap Home", "tap Play", "level 1");
+		Output ();
+		Do ("tap Skip");
+		Assert.Contains ("Ad: ShowInterstitial", Output ());
 	}
 
 	[Fact]
@@ -223,6 +225,8 @@ public class GameTests
 		Play (1);
 		Do ("tap Park", "wait 2");
 		Assert.True (GameObject.FindGameObjectWithTag ("Handbrake").GetComponent<RCC_UIController> ().pressing);
+		Assert.Equal (new[] { true, false, false, false, false, true }, Game ());
+		Do ("spot", "leave", "tap Park", "wait 2");
 		Assert.Equal (new[] { true, false, false, false, false, true }, Game ());
 	}
 
