@@ -44,8 +44,8 @@ public class GUIManager : MonoBehaviour
 						// child n, the next level's button, since level n sits at child n-1.
 						if (PlayerPrefs.GetInt ("Unlock", 0) < levelnum) {
 								Debug.Log ("MeCheck");
-								GameObject.FindGameObjectWithTag ("Levels").transform.GetChild (levelnum - 1 + 1).GetComponent<Button> ().interactable = true;
-								PlayerPrefs.SetInt ("Unlock", (levelnum - 1 + 1));
+								GameObject.FindGameObjectWithTag ("Levels").transform.GetChild (levelnum).GetComponent<Button> ().interactable = true;
+								PlayerPrefs.SetInt ("Unlock", levelnum);
 						}
 				}
 				int Unlock = PlayerPrefs.GetInt ("Unlock", 0);
@@ -55,7 +55,7 @@ public class GUIManager : MonoBehaviour
 						// Inclusive bound: Unlock = 2 enables children 0, 1 and 2, that is levels
 						// 1 to 3.
 						for (int i = 0; i <= Unlock; i++) {
-								GameObject.FindGameObjectWithTag ("Levels").transform.GetChild (i - 1 + 1).GetComponent<Button> ().interactable = true;
+								GameObject.FindGameObjectWithTag ("Levels").transform.GetChild (i).GetComponent<Button> ().interactable = true;
 						}
 				}
 		}
