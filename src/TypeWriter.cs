@@ -1,28 +1,29 @@
 using UnityEngine;
 using System.Collections;
+using UnityEngine.UI;
 /// <summary>
 /// Types the challenge text one letter at a time, then loads the Levels scene with an advert. A
 /// skip does the same at once.
 /// </summary>
 public class TypeWriter : MonoBehaviour
 {
-    public UnityEngine.AudioClip typeSound1;
+    public AudioClip typeSound1;
     public string message;
-    public UnityEngine.UI.Text textComp;
+    public Text textComp;
     public bool oneb;
-    public UnityEngine.GameObject loadingbgg;
+    public GameObject loadingbgg;
     public float letterPause = 0.2f;
     /// <summary>
     /// Static, so it survives scene loads. It starts even, so the first advert is the StartApp
     /// kind, and each call flips the choice.
     /// </summary>
-    public static int onetimee = 2;
+    public static int adTurn = 2;
 
     // Use this for initialization
     void Start()
     {
         oneb = false;
-        message = string.Empty + PlayerPrefs.GetString("name1") + " is now accepting level number of " + GUIManager.levelnum + " challenge.Use your best driving skills, park your car at right parking place and then press the Parking Button on left. Parking place is yellow glowish. Dont touch any hurdles or any other vehicles on your path. Otherwise level will be failed.\nSTART NOW.. ";
+        message = PlayerPrefs.GetString("name1") + " is now accepting level number of " + GUIManager.levelnum + " challenge.Use your best driving skills, park your car at right parking place and then press the Parking Button on left. Parking place is yellow glowish. Dont touch any hurdles or any other vehicles on your path. Otherwise level will be failed.\nSTART NOW.. ";
         textComp.text = string.Empty;
         StartCoroutine(TypeText());
         StartCoroutine(ttt());
@@ -38,14 +39,14 @@ public class TypeWriter : MonoBehaviour
         oneb = true;
         loadingbgg.SetActive(true);
         StartCoroutine("loadingSc");
-        if (onetimee % 2 == 0)
+        if (adTurn % 2 == 0)
         {
-            onetimee++;
+            adTurn++;
             AdsManager.Instance.ShowStartApp();
         }
         else
         {
-            onetimee++;
+            adTurn++;
             AdsManager.Instance.ShowInterstitial();
         }
     }
@@ -62,26 +63,26 @@ public class TypeWriter : MonoBehaviour
 
     IEnumerator loadingSc()
     {
-        int aa = 0;
-        // aa runs 0 to 100, about 101 frame waits before loading.
-        while (aa <= 100)
+        int frames = 0;
+        // frames runs 0 to 100, about 101 frame waits before loading.
+        while (frames <= 100)
         {
             yield return new WaitForSeconds(0);
-            aa++;
+            frames++;
         }
         Application.LoadLevelAsync("Levels");
         AdsManager.Instance.HideBanner();
     }
     IEnumerator TypeText()
     {
-        foreach (char letter in message.ToCharArray())
+        foreach (char letter in message)
         {
             if (oneb == false)
             {
                 textComp.text += letter;
                 if (typeSound1)
                 {
-                    AudioSource.PlayClipAtPoint(typeSound1, new Vector3(0, 0, 0));
+                    AudioSource.PlayClipAtPoint(typeSound1, Vector3.zero);
                 }
                 // At 0.2 s a letter, a 100-character message takes about 20 s.
                 yield return new WaitForSeconds(letterPause);
@@ -96,14 +97,14 @@ public class TypeWriter : MonoBehaviour
             oneb = true;
             loadingbgg.SetActive(true);
             StartCoroutine("loadingSc");
-            if (onetimee % 2 == 0)
+            if (adTurn % 2 == 0)
             {
-                onetimee++;
+                adTurn++;
                 AdsManager.Instance.ShowStartappSplash();
             }
             else
             {
-                onetimee++;
+                adTurn++;
                 AdsManager.Instance.ShowInterstitial();
             }
         }

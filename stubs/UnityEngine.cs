@@ -125,6 +125,8 @@ namespace UnityEngine
 			this.z = z;
 		}
 
+		public static Vector3 zero => new Vector3 (0, 0, 0);
+
 		public static Vector3 up => new Vector3 (0, 1, 0);
 
 		public static Vector3 operator * (Vector3 v, float f) => new Vector3 (v.x * f, v.y * f, v.z * f);

@@ -18,7 +18,7 @@ public class GameTests
 		PlayerPrefs.DeleteAll ();
 		Time.timeScale = 1;
 		AudioListener.pause = Gamemanager.nextl = CarScript.leveFail = CarScript.levelCom = RCC_UIDashboardButton.gearD = Program.ended = false;
-		TypeWriter.onetimee = 2;
+		TypeWriter.adTurn = 2;
 		Program.Begin ();
 	}
 
