@@ -134,7 +134,7 @@ public class Gamemanager: MonoBehaviour
 	public void Pause ()
 	{
 
-		StartCoroutine ("pauseddss");
+		StartCoroutine ("PauseAd");
 		// Time is nearly stopped rather than zero. Scaled waits stretch 10000 times, so 1 s of
 		// WaitForSeconds lasts about 10000 real seconds.
 		Time.timeScale = 0.0001f;
@@ -166,7 +166,7 @@ public class Gamemanager: MonoBehaviour
 
 	public void LevelComplete ()
 	{
-		StartCoroutine ("complateadss");
+		StartCoroutine ("CompleteAd");
 		GamePAnel [3].SetActive (true);
 		CarScript.leveFail = false;
 
@@ -180,7 +180,7 @@ public class Gamemanager: MonoBehaviour
 
 	public void Levelfail ()
 	{
-		StartCoroutine ("failedadss");
+		StartCoroutine ("FailAd");
 		GamePAnel [2].SetActive (true);
 		CarScript.leveFail = false;
 		CarScript.levelCom = false;
@@ -196,31 +196,31 @@ public class Gamemanager: MonoBehaviour
 		nextl = true;
 	}
 
-	IEnumerator complateadss() 
+	IEnumerator CompleteAd() 
 	{
-		int aa = 0;
-		// aa runs 0 to 15, about 16 frame waits before the advert call.
-		while (aa <= 15) {
+		int frames = 0;
+		// frames runs 0 to 15, about 16 frame waits before the advert call.
+		while (frames <= 15) {
 			yield return new WaitForSeconds (0);
-			aa++;
+			frames++;
 		}
 		AdsManager.Instance.CompleteAd_Unity_Admob_Applovin_StartAppIntertitial ();
 	}
-	IEnumerator failedadss() 
+	IEnumerator FailAd() 
 	{
-		int aa = 0;
-		while (aa <= 15) {
+		int frames = 0;
+		while (frames <= 15) {
 			yield return new WaitForSeconds (0);
-			aa++;
+			frames++;
 		}
 		AdsManager.Instance.FailAd_Heyzapp_Admob_Unity_Applovin_Startapp ();
 	}
-	IEnumerator pauseddss() 
+	IEnumerator PauseAd() 
 	{
-		int aa = 0;
-		while (aa <= 15) {
+		int frames = 0;
+		while (frames <= 15) {
 			yield return new WaitForSeconds (0);
-			aa++;
+			frames++;
 		}
 		AdsManager.Instance.PauseAd_Unity_Heyzapp_admob_applovin_Startapp ();
 	}
