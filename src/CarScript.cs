@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class CarScript : MonoBehaviour
 {
-		public static bool leveFail, levelCom;
+		public static bool levelFail, levelCom;
 		public List<GameObject> carpos;
 		public bool ParkTrigger, ParkingButton;
 		public GameObject[] levelObj;
@@ -30,7 +30,7 @@ public class CarScript : MonoBehaviour
 				// control.
 				if (col.gameObject.tag == "Parked Cars" || col.gameObject.tag == "Boundary Walls" || col.gameObject.tag == "Hardles") {
 						Debug.Log ("Level Fail");
-						leveFail = true;
+						levelFail = true;
 						parking.SetActive(false);
 				}
 
@@ -40,7 +40,7 @@ public class CarScript : MonoBehaviour
 				ParkTrigger = true;
 			// Any trigger sets ParkTrigger, but the parking control only appears if the level has
 			// not failed.
-			if (!leveFail) {
+			if (!levelFail) {
 				parking.SetActive (true);
 			}
 				Debug.Log ("Level Complete");

@@ -110,8 +110,8 @@ public class Gamemanager: MonoBehaviour
 
 		// Failure is checked first, so if both flags are set the fail panel wins. Both flags are
 		// cleared at once so this branch runs once per event.
-		if (CarScript.leveFail) {
-			CarScript.leveFail = false;
+		if (CarScript.levelFail) {
+			CarScript.levelFail = false;
 
 			CarScript.levelCom = false;
 
@@ -123,7 +123,7 @@ public class Gamemanager: MonoBehaviour
 			Invoke ("Levelfail", 2);
 		} else if (CarScript.levelCom) {
 			CarScript.levelCom = false;
-			CarScript.leveFail = false;
+			CarScript.levelFail = false;
 			GamePAnel [0].SetActive (false);
 			GamePAnel [5].SetActive (false);
 			GamePAnel [4].SetActive (true);
@@ -168,7 +168,7 @@ public class Gamemanager: MonoBehaviour
 	{
 		StartCoroutine ("CompleteAd");
 		GamePAnel [3].SetActive (true);
-		CarScript.leveFail = false;
+		CarScript.levelFail = false;
 
 		CarScript.levelCom = false;
 		nextl = true;
@@ -182,7 +182,7 @@ public class Gamemanager: MonoBehaviour
 	{
 		StartCoroutine ("FailAd");
 		GamePAnel [2].SetActive (true);
-		CarScript.leveFail = false;
+		CarScript.levelFail = false;
 		CarScript.levelCom = false;
 		Time.timeScale = 0.0001f;
 		RCC_UIDashboardButton.gearD = false;

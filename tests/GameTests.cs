@@ -17,7 +17,7 @@ public class GameTests
 		Console.SetOut (output);
 		PlayerPrefs.DeleteAll ();
 		Time.timeScale = 1;
-		AudioListener.pause = Gamemanager.nextl = CarScript.leveFail = CarScript.levelCom = RCC_UIDashboardButton.gearD = Program.ended = false;
+		AudioListener.pause = Gamemanager.nextl = CarScript.levelFail = CarScript.levelCom = RCC_UIDashboardButton.gearD = Program.ended = false;
 		TypeWriter.adTurn = 2;
 		Program.Begin ();
 	}
