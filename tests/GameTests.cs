@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// One test a job of the plan, played through the example's scenes and commands, each from a fresh start.
+// One test a job, played through the example's scenes and commands, each from a fresh start.
 public class GameTests
 {
 	const string Store = "https://play.google.com/store/apps/details?id=com.example.parkinggame";
